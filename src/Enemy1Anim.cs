@@ -1,0 +1,93 @@
+using UnityEngine;
+using LWF;
+
+public class Enemy1Anim : LWFObject
+{
+    public string AnimPath;
+    public string FolderName;
+    LWF.Movie movie;
+    public bool bo_isplaying = false;
+    public string CurrentAttach;
+    public int CurrentAttachID;
+    void Awake()
+    {
+        Load(AnimPath, FolderName + "/", string.Empty, 0f, 0.001f, 0, (Camera)null, (Camera)null, true, false, (System.Func<LWF.Data, bool>)null, (System.Action<LWFObject>)null, (System.Action<LWFObject>)null, (System.Func<string, byte[]>)null, (System.Func<string, Texture2D>)null, (System.Action<Texture2D>)null, "LWF");
+    }
+
+    void Play(string name, float framerate = 1)
+    {
+        if (CurrentAttach != name)
+        {
+            bo_isplaying = true;
+            CurrentAttach = name;
+            SetFrameRate(framerate);
+            movie = (LWF.Movie)lwf.rootMovie.AttachMovie(name, FolderName, -1);
+        }
+    }
+    void PlayOnce(string name, float framerate = 1)
+    {
+        if (CurrentAttach != name)
+        {
+            bo_isplaying = true;
+            CurrentAttach = name;
+            SetFrameRate(framerate);
+            //EnterFrame action   框内容已用完
+            movie = (LWF.Movie)lwf.rootMovie.AttachMovie(name, FolderName, -1, false, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)EnterFrame, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)null);
+        }
+    }
+    void Stop()
+    {
+        movie.Stop();
+        bo_isplaying = false;
+    }
+    void SetFrameRate(float framerate)
+    {
+        lwf.SetFrameRate((int)(24 * framerate));
+    }
+    bool IsPlaying(string name)
+    {
+        if (name == CurrentAttach)
+        {
+            return true;
+        }
+        else
+        {
+            return false;
+        }
+    }
+    void EnterFrame(LWF.Movie m)
+    {
+        if (m.currentFrame == m.totalFrames)
+        {
+            Stop();
+        }
+    }
+    void AnimUpdate(LWF.Movie m)
+    {
+    }
+
+    public void PlayAnim(int AnimID)
+    {
+        switch (AnimID)
+        {
+            case 1: Play("daiji", 1); break;
+            case 2: if (Random.Range(0, 100) > 80)
+                {
+                    PlayOnce("jingti1", 1);
+                }
+                else
+                {
+                    PlayOnce("jingti2", 1);
+                }
+                 break;
+            case 3: PlayOnce("qitiao", 1); break;
+            case 4: PlayOnce("shang", 1); break;
+            case 5: PlayOnce("xia", 1); break;
+            case 6: PlayOnce("zhong", 1); break;
+            case 7: PlayOnce("zhaodi", 1); break;
+            case 8: PlayOnce("zhengyan", 1); break;
+            case 9: PlayOnce("biyan", 1); break;
+        }
+        CurrentAttachID = AnimID;
+    }
+}

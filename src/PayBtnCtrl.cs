@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PayBtnCtrl : MonoBehaviour {
+	void OnEnable(){
+		gameObject.SetActive (GameManager.Bo_Payment);
+	}
+}

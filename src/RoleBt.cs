@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RoleBt : MonoBehaviour 
+{
+	private int id;
+	
+	void Awaek()
+	{
+		id = int.Parse(name.Remove(0, 4));
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class RoleLock : MonoBehaviour 
+{
+	public int id;
+	public LWFAnim lw;
+	private void OnEnable()
+	{
+		CheckRoleLock(id);
+		GameEventManager.CheckRoleLock += CheckRoleLock;
+	}
+	private void OnDisable()
+	{
+		GameEventManager.CheckRoleLock -= CheckRoleLock;
+	}
+	
+	private void CheckRoleLock(int i)
+	{
+		if(id == i)
+		{
+			this.lw.SetColor();
+			if(PlayerPrefs.HasKey("Role" + id.ToString()))
+			{
+				gameObject.SetActive(false);
+			}
+			else
+			{
+				gameObject.SetActive(true);
+			}
+		}
+	}
+}
