@@ -75,6 +75,7 @@ public class GameManager : MonoBehaviour
         TJSingleton<TJSDK>.Instance.Setup();
         Instance = this;
         GameData.Load();
+        CheckDay();
         ChooseLVCtrl.CurrentLV = PlayerPrefs.GetInt("CurrentLv", 1);
 
 	}

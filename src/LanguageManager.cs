@@ -120,6 +120,7 @@ public class LanguageManager : MonoBehaviour
     void ChooseLanguage(tk2dUIItem id)
     {
         LanguageID = int.Parse(id.name);
+        GameEventManager.TriggerCheckLanguage();
     }
 
     [AOT.MonoPInvokeCallback(typeof(LanguageDelegate))]

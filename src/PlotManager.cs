@@ -23,6 +23,7 @@ public class PlotManager : MonoBehaviour
     void OnEnable()
     {
         GameEventManager.Plot += Plot;
+        UIEvents.t = t;
         foreach (GameObject g in PlotObj)
         {
             g.SetActive(false);

@@ -1,0 +1,74 @@
+// The start: does Unity's part and no more. It builds the scene (GameScene), runs frames of 0.02 s and
+// reads commands, one a line: "<key> <seconds>" holds A, D, J or Escape; "send <object> <method>" sends
+// a button's message to the named object; "wait <seconds>". After start-up and after each command it
+// prints the open screens, the countdown and the main player. End of input or QuitGame ends it.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+	const float Frame = 0.02f;
+
+	public static void Main()
+	{
+		PlayerPrefs.UseFile("game.prefs");
+		GameScene scene = GameScene.Build();
+		Engine.Run(3f, Frame);
+		Print(scene);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			KeyCode key;
+			if (words.Length == 3 && words[0] == "send")
+			{
+				GameObject target = GameObject.Find(words[1]);
+				if (target == null)
+				{
+					Console.WriteLine("no active object named " + words[1]);
+					continue;
+				}
+				target.SendMessage(words[2]);
+				Engine.Step(Frame);
+			}
+			else if (words.Length == 2 && words[0] == "wait")
+			{
+				Engine.Run(Seconds(words[1]), Frame);
+			}
+			else if (words.Length == 2 && Enum.TryParse(words[0], out key))
+			{
+				Input.Press(key);
+				Engine.Run(Seconds(words[1]), Frame);
+				Input.Release(key);
+			}
+			else
+			{
+				Console.WriteLine("commands: A|D|J|Escape <seconds>, send <object> <method>, wait <seconds>");
+				continue;
+			}
+			Print(scene);
+		}
+		if (!Engine.QuitRequested)
+		{
+			Application.Quit();
+		}
+	}
+
+	static float Seconds(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static void Print(GameScene scene)
+	{
+		Player p = GameData.MainPlayer;
+		string player = "none";
+		if (p != null)
+		{
+			player = "position " + p.transform.position + " velocity " + p.rigidbody.velocity + " direction " + p.Direction
+				+ " hp " + p.CurrentHp + "/" + p.HP + " magic " + p.MagicNum + "/" + p.MagicMax;
+		}
+		Console.WriteLine("screens: " + string.Join(", ", GameManager.SceneList) + " | countdown: " + scene.Countdown.text + " | player: " + player);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChooseLVCtrl : MonoBehaviour
+{
+	public static int CurrentLV;
+}

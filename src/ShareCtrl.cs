@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShareCtrl : MonoBehaviour
+{
+	public static bool bo_reward;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TeachCtrl : MonoBehaviour
+{
+	public static int CurrentHelpID;
+}
