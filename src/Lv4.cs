@@ -78,6 +78,7 @@ public class Lv4 : MonoBehaviour
 
     void ChangeLV()
     {
+        LvNum++;
         Instantiate(Resources.Load(LvPath), new Vector3(9.7f * LvNum + 9.7f, 0, 0), Quaternion.identity);
     }
 }

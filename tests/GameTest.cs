@@ -53,6 +53,7 @@ public abstract class GameTest : IDisposable
 			s.Key.SetValue(null, Copy(s.Value));
 		}
 		Application.systemLanguage = SystemLanguage.English;
+		TJSingleton<TJSDK>.Reset();
 		UnityEngine.Random.seed = 1;
 	}
 
