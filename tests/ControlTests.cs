@@ -179,7 +179,7 @@ public class ControlTests : GameTest
 		Send("AllScreenUp");
 		Assert.False(line.gameObject.activeSelf || scene.Buttons[2].collider.enabled);
 		Assert.Equal(new Vector3(1f, 1f, 0f).normalized * 12f, p.rigidbody.velocity);
-		Assert.Equal(Mathf.Sqrt(2f) / 12f, p.timeCrash, 4);
+		Assert.Equal((float)System.Math.Sqrt(2) / 12f, p.timeCrash, 4);
 		NoExceptions();
 	}
 

@@ -72,7 +72,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = dt;
 			clock += dt;
-			Time.time = (float)clock;
 			frame++;
 			foreach (Component c in components.ToArray())
 			{
@@ -136,7 +135,6 @@ namespace UnityEngine
 			Exceptions.Clear();
 			QuitRequested = false;
 			clock = 0;
-			Time.time = 0f;
 			Time.deltaTime = 0f;
 			Resources.registry.Clear();
 			PlayerPrefs.Clear();
@@ -682,7 +680,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public sealed class WaitForSeconds
@@ -750,9 +747,8 @@ namespace UnityEngine
 		static HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> up = new HashSet<KeyCode>();
-		static HashSet<int> mouseDown = new HashSet<int>();
 
-		// The host or a test presses and releases keys and mouse buttons.
+		// The host or a test presses and releases keys; there is no mouse.
 		public static void Press(KeyCode key)
 		{
 			held.Add(key);
@@ -763,11 +759,6 @@ namespace UnityEngine
 		{
 			held.Remove(key);
 			up.Add(key);
-		}
-
-		public static void Click(int button)
-		{
-			mouseDown.Add(button);
 		}
 
 		public static bool GetKey(KeyCode key)
@@ -787,14 +778,13 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return mouseDown.Contains(button);
+			return false;
 		}
 
 		internal static void EndFrame()
 		{
 			down.Clear();
 			up.Clear();
-			mouseDown.Clear();
 		}
 
 		internal static void Clear()

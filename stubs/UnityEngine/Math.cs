@@ -29,11 +29,6 @@ namespace UnityEngine
 		{
 			return new Vector3(v.x, v.y, 0f);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")";
-		}
 	}
 
 	public struct Vector3
@@ -76,11 +71,6 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			return a + (b - a) * t;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -149,11 +139,6 @@ namespace UnityEngine
 			this.b = b;
 			this.a = a;
 		}
-
-		public override string ToString()
-		{
-			return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")";
-		}
 	}
 
 	public struct Color32
@@ -211,11 +196,6 @@ namespace UnityEngine
 		public static float Atan2(float y, float x)
 		{
 			return (float)Math.Atan2(y, x);
-		}
-
-		public static float Sqrt(float f)
-		{
-			return (float)Math.Sqrt(f);
 		}
 
 		public static float Lerp(float a, float b, float t)
