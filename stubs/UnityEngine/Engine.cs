@@ -316,11 +316,11 @@ namespace UnityEngine
 			}
 			bool was = go.activeInHierarchy;
 			go.active = value;
-			if (loading || go.asset)
+			if (go.asset)
 			{
 				return;
 			}
-			if (!was && go.activeInHierarchy)
+			if (!was && go.activeInHierarchy && !loading)
 			{
 				Activate(go);
 			}
@@ -333,11 +333,11 @@ namespace UnityEngine
 		internal static void EnabledChanged(Behaviour b)
 		{
 			MonoBehaviour mb = b as MonoBehaviour;
-			if (mb == null || loading || mb.gameObject.asset || !mb.awoken || !mb.gameObject.activeInHierarchy)
+			if (mb == null || mb.gameObject.asset || !mb.awoken || !mb.gameObject.activeInHierarchy)
 			{
 				return;
 			}
-			if (mb.enabled)
+			if (mb.enabled && !loading)
 			{
 				Wake(mb);
 			}
