@@ -5,19 +5,12 @@ using UnityEngine;
 
 public abstract class tk2dBaseSprite : MonoBehaviour
 {
-	Color spriteColor = new Color(1f, 1f, 1f, 1f);
-	int id;
+	public Color color { get; set; }
+	public int spriteId { get; set; }
 
-	public Color color
+	public tk2dBaseSprite()
 	{
-		get { return spriteColor; }
-		set { spriteColor = value; }
-	}
-
-	public int spriteId
-	{
-		get { return id; }
-		set { id = value; }
+		color = new Color(1f, 1f, 1f, 1f);
 	}
 
 	internal override Type[] Requires()
