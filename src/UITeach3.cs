@@ -29,5 +29,6 @@ public class UITeach3 : MonoBehaviour
     {
         DateSetting.SetLocalPositionY(ClickPos.transform,-0.159f);
         t.text = LanguageManager.Array[146][LanguageManager.LanguageID];
+        PlayerPrefs.SetInt("UITeach", 1);
     }
 }

@@ -56,6 +56,14 @@ public class lv : MonoBehaviour
 
     }
 
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Player") && other.GetComponent<Player>().PlayerID == GameData.MainPlayerID && CurrentLv == Lv4.LvNum + 1)
+        {
+            GameEventManager.TriggerChangeLV();
+        }
+    }
+
     void ChangeLV()
     {
         if (Lv4.LvNum - CurrentLv >= 2)

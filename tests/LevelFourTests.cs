@@ -46,16 +46,23 @@ public class LevelFourTests : GameTest
 		get { return Chunk.Made[Chunk.Made.Count - 1]; }
 	}
 
-	// Job 19: two chunks at start, one more per ChangeLV 9.7 further on; chunks two behind are dropped.
+	// Job 19: two chunks at start; the main player entering the newest chunk appends one more 9.7 further
+	// on (the helper, an older chunk or entering again does not); chunks two behind are dropped.
 	[Fact]
 	public void ChunksAreAppendedAndDropped()
 	{
+		Start();
+		Collider main = GameData.MainPlayer.collider;
 		Level();
 		Assert.Equal(2, Chunk.Made.Count);
 		Assert.Matches("^[24]/1/", Chunk.Made[0].name);
-		for (int i = 0; i < 3; i++)
+		Chunk.Made[1].SendMessage("OnTriggerEnter", GameObject.Find("Helper").collider);
+		Chunk.Made[0].SendMessage("OnTriggerEnter", main);
+		Assert.Equal(2, Chunk.Made.Count);
+		for (int i = 1; i <= 3; i++)
 		{
-			GameEventManager.TriggerChangeLV();
+			Chunk.Made[i].SendMessage("OnTriggerEnter", main);
+			Chunk.Made[i].SendMessage("OnTriggerEnter", main);
 			Run(0.02f);
 		}
 		Assert.Equal(5, Chunk.Made.Count);

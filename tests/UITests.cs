@@ -49,7 +49,7 @@ public class UITests : GameTest
 	}
 
 	// Job 18: UITeach's steps on the Character screen, UITeach2's on the Attribute screen (the first draw
-	// is free), UITeach3 after closing; UIKey hidden until the tutorial is done.
+	// is free), UITeach3 after closing, its last step ends the tutorial: UIKey shows, rerolls cost light.
 	[Fact]
 	public void TutorialsWalkThroughTheCharacterScreens()
 	{
@@ -102,12 +102,16 @@ public class UITests : GameTest
 		Assert.Equal(Text(146), t3.t.text);
 		Assert.Equal(-0.159f, t3.ClickPos.transform.localPosition.y, 3);
 
-		PlayerPrefs.SetInt("UITeach", 1);
+		Assert.True(PlayerPrefs.HasKey("UITeach"));
 		Engine.Load(() => key = Object("UIKey", typeof(UIKey)));
 		scene.UI.gameObject.SendMessage("OpenCharacter");
 		Run(0.02f);
 		Assert.True(key.activeSelf);
 		Assert.False(t1.gameObject.activeSelf);
+		GameData.LightNum = 40;
+		c.gameObject.SendMessage("ShowAttribute", CharacterTests.Item("Attribute0"));
+		a.gameObject.SendMessage("ReLoad");
+		Assert.Equal(10, GameData.LightNum);
 		NoExceptions();
 	}
 
