@@ -99,6 +99,8 @@ public class GameScene
 			Screens[i] = Hidden(null, ((GameManager.SceneName)i).ToString());
 		}
 		Screens[(int)GameManager.SceneName.Adventure].AddComponent<AdventureCtrl>();
+		Screens[(int)GameManager.SceneName.Prompt].AddComponent<PromptCtrl>();
+		Screens[(int)GameManager.SceneName.ChooseLV].AddComponent<ChooseLVCtrl>();
 		Manager.Scenes = Screens;
 		RoleInfo = Child(null, "RoleInfo");
 		Manager.RoleInfo = RoleInfo;

@@ -1,6 +1,7 @@
 // The start: does Unity's part and no more. It builds the scene (GameScene), runs frames of 0.02 s and
-// reads commands, one a line: "<key> <seconds>" holds A, D, J or Escape; "send <object> <method>" sends
-// a button's message to the named object; "wait <seconds>". After start-up and after each command it
+// reads commands, one a line: "<key> <seconds>" holds A, D, J or Escape; "send <object> <method> [<button>]"
+// sends a button's message to the named object (with a tk2dUIItem of that name, as a pressed button does);
+// "wait <seconds>". After start-up and after each command it
 // prints the open screens, the countdown and the main player. End of input or QuitGame ends it.
 using System;
 using System.Globalization;
@@ -21,7 +22,7 @@ public static class Program
 		{
 			string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			KeyCode key;
-			if (words.Length == 3 && words[0] == "send")
+			if ((words.Length == 3 || words.Length == 4) && words[0] == "send")
 			{
 				GameObject target = GameObject.Find(words[1]);
 				if (target == null)
@@ -29,7 +30,16 @@ public static class Program
 					Console.WriteLine("no active object named " + words[1]);
 					continue;
 				}
-				target.SendMessage(words[2]);
+				if (words.Length == 4)
+				{
+					GameObject button = new GameObject(words[3]);
+					target.SendMessage(words[2], button.AddComponent<tk2dUIItem>());
+					GameObject.Destroy(button);
+				}
+				else
+				{
+					target.SendMessage(words[2]);
+				}
 				Engine.Step(Frame);
 			}
 			else if (words.Length == 2 && words[0] == "wait")
@@ -44,7 +54,7 @@ public static class Program
 			}
 			else
 			{
-				Console.WriteLine("commands: A|D|J|Escape <seconds>, send <object> <method>, wait <seconds>");
+				Console.WriteLine("commands: A|D|J|Escape <seconds>, send <object> <method> [<button>], wait <seconds>");
 				continue;
 			}
 			Print(scene);

@@ -64,7 +64,7 @@ public class GameTests : GameTest
 		Assert.Equal(claimed ? 7 : 6, g.GetComponent<tk2dSprite>().spriteId);
 	}
 
-	// Job 21: locks on roles not owned, gifts claimed in this level, pay button, role 8 through the gift prompt.
+	// Job 21: locks on roles not owned, gifts claimed in this level, pay button, role 8 given by the gift prompt.
 	[Fact]
 	public void RolesAndGifts()
 	{
@@ -105,6 +105,7 @@ public class GameTests : GameTest
 		Run(3.6f);
 		Assert.Equal(GameManager.SceneName.Prompt, GameManager.CurrentScene);
 		Assert.Equal(11, PromptCtrl.GiftID);
+		Assert.Equal("1", PlayerPrefs.GetString("Role8", ""));
 		Assert.True(scene.Buttons[0].collider.enabled && scene.Buttons[1].collider.enabled && CameraCtrl.bo_move);
 		NoExceptions();
 	}
@@ -125,7 +126,7 @@ public class GameTests : GameTest
 		Run(3.7f);
 		Assert.Equal(12, PromptCtrl.GiftID);
 		Assert.Equal(GameManager.SceneName.Prompt, GameManager.CurrentScene);
-		PlayerPrefs.SetString("Role12", "1");
+		Assert.Equal("1", PlayerPrefs.GetString("Role12", ""));
 		get.SetActive(false);
 		get.collider.enabled = true;
 		get.SetActive(true);

@@ -42,7 +42,8 @@ public class ScreenTests : GameTest
 		}
 	}
 
-	// Job 2: T counts mm : ss down, saved on pause; at 0 the Prompt (gift 10) opens, and again from Character.
+	// Job 2: T counts mm : ss down, saved on pause; at 0 the Prompt (gift 10) opens over Character and
+	// gives role 4; the Character screen asks no more once it is owned.
 	[Fact]
 	public void CountdownAsksForTheGiftAtZero()
 	{
@@ -59,12 +60,11 @@ public class ScreenTests : GameTest
 		Assert.Equal("00 : 00", scene.Countdown.text);
 		Assert.Equal(GameManager.SceneName.Prompt, GameManager.CurrentScene);
 		Assert.Equal(10, PromptCtrl.GiftID);
+		Assert.Equal("1", PlayerPrefs.GetString("Role4", ""));
 		scene.UI.gameObject.SendMessage("CloseCurrentScene");
 		scene.UI.gameObject.SendMessage("CloseCurrentScene");
-		PromptCtrl.GiftID = 0;
 		scene.UI.gameObject.SendMessage("OpenCharacter");
-		Assert.Equal(new[] { GameManager.SceneName.Adventure, GameManager.SceneName.Character, GameManager.SceneName.Prompt }, GameManager.SceneList);
-		Assert.Equal(10, PromptCtrl.GiftID);
+		Assert.Equal(new[] { GameManager.SceneName.Adventure, GameManager.SceneName.Character }, GameManager.SceneList);
 		NoExceptions();
 	}
 
@@ -96,7 +96,8 @@ public class ScreenTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 2 rules: at 0 the countdown stops; no Prompt over Adventure, an open Prompt is replaced; quit saves.
+	// Job 2 rules: at 0 the countdown stops; no Prompt over Adventure (the Character screen then asks for
+	// the gift), an open Prompt is replaced; quit saves.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -112,8 +113,36 @@ public class ScreenTests : GameTest
 		Assert.Equal("00 : 00", scene.Countdown.text);
 		Assert.Equal(prompt ? 2 : 1, GameManager.SceneList.Count);
 		Assert.Equal(prompt ? 10 : 0, PromptCtrl.GiftID);
+		Assert.Equal(prompt, PlayerPrefs.HasKey("Role4"));
+		AddCharacterCtrl(scene);
+		scene.Manager.OpenScene(GameManager.SceneName.Character);
+		Assert.Equal(prompt ? GameManager.SceneName.Character : GameManager.SceneName.Prompt, GameManager.CurrentScene);
+		Assert.Equal("1", PlayerPrefs.GetString("Role4", ""));
 		Application.Quit();
 		Assert.Equal(0, PlayerPrefs.GetInt("ULTime", -1));
+	}
+
+	// Job 23: the ChooseLV screen starts an open level (UnLockNum at least the level before) and keeps it
+	// for the next start; a locked one does nothing.
+	[Fact]
+	public void ChooseAnOpenLevel()
+	{
+		GameScene scene = Start();
+		GameObject choose = scene.Screens[(int)GameManager.SceneName.ChooseLV];
+		scene.UI.gameObject.SendMessage("OpenChooseLV");
+		choose.SendMessage("ChooseLV", CharacterTests.Item("LV2"));
+		Run(1.5f);
+		Assert.Equal(1, ChooseLVCtrl.CurrentLV);
+		Assert.False(PlayerPrefs.HasKey("CurrentLv"));
+		Assert.Equal(GameManager.SceneName.ChooseLV, GameManager.CurrentScene);
+		PlayerPrefs.SetInt("UnLockNum", 1);
+		choose.SendMessage("ChooseLV", CharacterTests.Item("LV2"));
+		Run(1.5f);
+		Assert.Equal(2, ChooseLVCtrl.CurrentLV);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLv", 0));
+		Assert.Equal(new[] { GameManager.SceneName.Adventure }, GameManager.SceneList);
+		Assert.Equal(new Vector3(-61.62f, 13.14f, 0f), GameData.MainPlayer.transform.position);
+		NoExceptions();
 	}
 
 	// Job 3 rules: Statistical keeps the camera only; closing restores the screen below; no Adventure at level 4.
