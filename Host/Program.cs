@@ -22,6 +22,7 @@ public static class Program
 		{
 			string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			KeyCode key;
+			float seconds;
 			if ((words.Length == 3 || words.Length == 4) && words[0] == "send")
 			{
 				GameObject target = GameObject.Find(words[1]);
@@ -42,14 +43,14 @@ public static class Program
 				}
 				Engine.Step(Frame);
 			}
-			else if (words.Length == 2 && words[0] == "wait")
+			else if (words.Length == 2 && words[0] == "wait" && Seconds(words[1], out seconds))
 			{
-				Engine.Run(Seconds(words[1]), Frame);
+				Engine.Run(seconds, Frame);
 			}
-			else if (words.Length == 2 && Enum.TryParse(words[0], out key))
+			else if (words.Length == 2 && Enum.TryParse(words[0], out key) && Seconds(words[1], out seconds))
 			{
 				Input.Press(key);
-				Engine.Run(Seconds(words[1]), Frame);
+				Engine.Run(seconds, Frame);
 				Input.Release(key);
 			}
 			else
@@ -65,9 +66,9 @@ public static class Program
 		}
 	}
 
-	static float Seconds(string text)
+	static bool Seconds(string text, out float seconds)
 	{
-		return float.Parse(text, CultureInfo.InvariantCulture);
+		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
 	}
 
 	static void Print(GameScene scene)

@@ -28,14 +28,14 @@ public class Enemy3 : MonoBehaviour
     {
         StartPos = transform.position;
         TargetPos.z = StartPos.z;
-    }
-    void OnEnable()
-    {
-        Anim.gameObject.SetActive(true);
         if (ChooseLVCtrl.CurrentLV == 4)
         {
             TargetPos.x += Lv4.LvNum * 9.7f + 9.7f;
         }
+    }
+    void OnEnable()
+    {
+        Anim.gameObject.SetActive(true);
         collider.enabled = true;
     }
     void Start()

@@ -39,7 +39,7 @@ public class Enemy5 : MonoBehaviour {
 		Anim.PlayAnim(3);
 	}
 	
-	void OnBecameInVisible() {
+	void OnBecameInvisible() {
 		if(GameData.MainPlayer.Enemy.Contains(gameObject)) {
 			GameData.MainPlayer.Enemy.Remove(gameObject);
 		}

@@ -9,7 +9,7 @@ public class Enemy6 : MonoBehaviour {
 		Anim.PlayAnim(3);
 	}
 	
-	void OnBecameInVisible () {
+	void OnBecameInvisible () {
 		enabled = false;
 		if(GameData.MainPlayer.Enemy.Contains(gameObject)) {
 			GameData.MainPlayer.Enemy.Remove(gameObject);

@@ -62,11 +62,11 @@ public class GameManager : MonoBehaviour
 
     private void CheckDay()
     {
-        if (System.DateTime.Now.Day != PlayerPrefs.GetInt("NewDay", 0))
+        if (System.DateTime.Now.Year * 1000 + System.DateTime.Now.DayOfYear != PlayerPrefs.GetInt("NewDay", 0))
         {
             GoldAdCount = 0;
             RefreshAdCount = 0;
-            PlayerPrefs.SetInt("NewDay", System.DateTime.Now.Day);
+            PlayerPrefs.SetInt("NewDay", System.DateTime.Now.Year * 1000 + System.DateTime.Now.DayOfYear);
         }
     }
 

@@ -190,6 +190,7 @@ public class Player : MonoBehaviour {
 			return bo_fairy;
 		}
 		set{
+			bo_fairy = value;
 			foreach(GameObject fairyObj in FairyObj){
 				if(value == true){
 					fairyObj.SetActive(true);

@@ -30,7 +30,7 @@ public class QuestTrigger : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
 	{
-		if (other.CompareTag ("Player") && other.gameObject.GetComponent<Player>().PlayerID == GameData.MainPlayerID)
+		if (other.CompareTag ("Player") && other.gameObject.GetComponent<Player>().PlayerID == GameData.MainPlayerID && !bo_quest)
 		{
 			StartCoroutine ("Quest" + QuestID);
 		}
@@ -63,6 +63,7 @@ public class QuestTrigger : MonoBehaviour {
 		}
 		else
 		{
+			collider.enabled = false;
 			CameraCtrl.bo_move = false;
 			PlayerCtrl.Instance.Close(0);
 			PlayerCtrl.Instance.Close(1);

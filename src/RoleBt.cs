@@ -4,7 +4,7 @@ public class RoleBt : MonoBehaviour
 {
 	private int id;
 	
-	void Awaek()
+	void Awake()
 	{
 		id = int.Parse(name.Remove(0, 4));
 	}

@@ -6,8 +6,8 @@ public class RoleLock : MonoBehaviour
 	public LWFAnim lw;
 	private void OnEnable()
 	{
-		CheckRoleLock(id);
 		GameEventManager.CheckRoleLock += CheckRoleLock;
+		CheckRoleLock(id);
 	}
 	private void OnDisable()
 	{

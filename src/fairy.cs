@@ -32,8 +32,11 @@ public class fairy : MonoBehaviour
 		
 		DateSetting.SetPositionZ(transform, -0.05f);
 		
-		radain = (MyFunction.Angle(target.transform.position - transform.position) + Random.Range(-60f, 60f))* Mathf.Deg2Rad;
-		direction = new Vector3(Mathf.Cos(radain), Mathf.Sin(radain), 0);
+		if(target != null)
+		{
+			radain = (MyFunction.Angle(target.transform.position - transform.position) + Random.Range(-60f, 60f))* Mathf.Deg2Rad;
+			direction = new Vector3(Mathf.Cos(radain), Mathf.Sin(radain), 0);
+		}
 	}
 	private void Update () 
 	{

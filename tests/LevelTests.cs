@@ -102,6 +102,58 @@ public class LevelTests : GameTest
 		Assert.True(e.hp < 0f && !e.collider.enabled && !shot.collider.enabled);
 		Run(1f);
 		Assert.True(shot == null && GameObject.Find("Shot(Clone)") == null && p.Enemy.Count == 0);
+		// An enemy over 100 away is out of the shot's reach: the shot flies at nothing and goes.
+		Enemy1 far = Frog(new Vector3(70f, -2f, 0f));
+		GameObject.Find("Enemy").SendMessage("OnTriggerEnter", far.collider);
+		Run(0.2f);
+		Assert.NotNull(GameObject.Find("Shot(Clone)"));
+		NoExceptions();
+	}
+
+	// Job 14: Enemy5 and Enemy6 going out of sight leave the player's enemy list (the fairy no longer aims
+	// at them) and rest until seen again.
+	[Fact]
+	public void EnemiesOutOfSightLeaveTheList()
+	{
+		Start();
+		Player p = GameData.MainPlayer;
+		Enemy5 e5 = Make<Enemy5>(new Vector3(-43f, -2f, 0f), x => x.GetComponent<Enemy5Anim>().FolderName = "Enemy5",
+			typeof(Enemy5Anim), typeof(LineRenderer), typeof(Rigidbody), typeof(BoxCollider));
+		Enemy6 e6 = Make<Enemy6>(new Vector3(-42f, -2f, 0f), x =>
+		{
+			x.Anim = Object("Anim").AddComponent<Enemy6Anim>();
+			x.Anim.FolderName = "Enemy6";
+		}, typeof(BoxCollider));
+		foreach (MonoBehaviour e in new MonoBehaviour[] { e5, e6 })
+		{
+			e.gameObject.tag = "Enemy";
+			GameObject.Find("Enemy").SendMessage("OnTriggerEnter", e.collider);
+			e.gameObject.SendMessage("OnBecameVisible");
+		}
+		Assert.Equal(2, p.Enemy.Count);
+		e5.gameObject.SendMessage("OnBecameInvisible");
+		e6.gameObject.SendMessage("OnBecameInvisible");
+		Assert.True(p.Enemy.Count == 0 && !e5.enabled && !e6.enabled);
+		NoExceptions();
+	}
+
+	// Job 14 rule: level 4's Enemy3 aims at its target shifted to its own chunk, once: going out of sight
+	// and back later does not shift it again.
+	[Fact]
+	public void Enemy3TargetStaysInItsChunk()
+	{
+		ChooseLVCtrl.CurrentLV = 4;
+		Lv4.LvNum = 1;
+		Enemy3 e = Make<Enemy3>(new Vector3(20f, -2f, 0f), x =>
+		{
+			x.TargetPos = new Vector3(1f, -2f, 0f);
+			x.Anim = Object("Anim").AddComponent<Enemy3Anim>();
+		}, typeof(BoxCollider));
+		Assert.Equal(20.4f, e.TargetPos.x, 3);
+		Lv4.LvNum = 3;
+		e.gameObject.SendMessage("OnBecameInvisible");
+		e.gameObject.SendMessage("OnBecameVisible");
+		Assert.Equal(20.4f, e.TargetPos.x, 3);
 		NoExceptions();
 	}
 

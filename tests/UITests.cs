@@ -121,7 +121,7 @@ public class UITests : GameTest
 	[InlineData(false)]
 	public void NewDayResetsAdCounts(bool newDay)
 	{
-		int today = DateTime.Now.Day;
+		int today = DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear;
 		PlayerPrefs.SetInt("NewDay", newDay ? today % 28 + 1 : today);
 		GameManager.GoldAdCount = 3;
 		GameManager.RefreshAdCount = 5;
