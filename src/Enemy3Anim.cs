@@ -11,7 +11,7 @@ public class Enemy3Anim : LWFObject
     public int CurrentAttachID;
     void Awake()
     {
-        Load(AnimPath, FolderName + "/", string.Empty, 0f, 0.001f, 0, (Camera)null, (Camera)null, true, false, (System.Func<LWF.Data, bool>)null, (System.Action<LWFObject>)null, (System.Action<LWFObject>)null, (System.Func<string, byte[]>)null, (System.Func<string, Texture2D>)null, (System.Action<Texture2D>)null, "LWF");
+        Load(AnimPath, FolderName + "/", string.Empty, 0f, 0.001f, 0, null, null, true, false, null, null, null, null, null, null, "LWF");
     }
 
     void Play(string name, float framerate = 1)
@@ -21,7 +21,7 @@ public class Enemy3Anim : LWFObject
             bo_isplaying = true;
             CurrentAttach = name;
             SetFrameRate(framerate);
-            movie = (LWF.Movie)lwf.rootMovie.AttachMovie(name, FolderName, -1);
+            movie = lwf.rootMovie.AttachMovie(name, FolderName, -1);
         }
     }
     void PlayOnce(string name, float framerate = 1)
@@ -31,7 +31,7 @@ public class Enemy3Anim : LWFObject
             bo_isplaying = true;
             CurrentAttach = name;
             SetFrameRate(framerate);
-            movie = (LWF.Movie)lwf.rootMovie.AttachMovie(name, FolderName, -1, false, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)EnterFrame, (System.Action<LWF.Movie>)null, (System.Action<LWF.Movie>)null);
+            movie = lwf.rootMovie.AttachMovie(name, FolderName, -1, false, null, null, null, EnterFrame);
         }
     }
     void Stop()
