@@ -684,7 +684,7 @@ public class Player : MonoBehaviour {
 		}
 		//被擋下特效
 		if(t == "obstruction"){
-			PS_collision.transform.eulerAngles = new Vector3(0f, (float)90 * direction, 90f * direction);
+			PS_collision.transform.eulerAngles = new Vector3(0f, 90f * direction, 90f * direction);
 		}
 		//撞到天花板特效
 		if(t == "top"){
