@@ -36,7 +36,7 @@ public class AttributeCtrl : MonoBehaviour {
 
 	void OnDisable(){
 		if (GameData.MainPlayer!=null){
-			GameData.MainPlayer.CheckRoleDate();
+			GameData.MainPlayer.CheckRoleData();
 		}
 		iTween.Stop (gameObject, true);
 	}

@@ -69,7 +69,7 @@ public class CharacterCtrl : MonoBehaviour {
 			CheckAttribute();
 			CheckChoose();
 			if (GameData.MainPlayer!=null){
-				GameData.MainPlayer.CheckRoleDate();
+				GameData.MainPlayer.CheckRoleData();
 			}
 		}else{
 			switch (id) {
@@ -186,7 +186,7 @@ public class CharacterCtrl : MonoBehaviour {
 		CheckAttribute();
 		CheckChoose();
 		if (GameData.MainPlayer!=null){
-			GameData.MainPlayer.CheckRoleDate();
+			GameData.MainPlayer.CheckRoleData();
 		}
 		UICameraCtrl.Instance.ScreenShot();
 		if (Application.systemLanguage==SystemLanguage.Chinese){
@@ -221,7 +221,7 @@ public class CharacterCtrl : MonoBehaviour {
 		PlayerPrefs.SetString("FairyID",GameData.FairyID);
 		GameData.SetFairyInfo(GameData.FairyID);
 		if (GameData.MainPlayer!=null){
-			GameData.MainPlayer.CheckRoleDate();
+			GameData.MainPlayer.CheckRoleData();
 		}
 		Damage.text = "伤害:" + GameData.RoleInfo.Damage.ToString();
 		Crit.text = "暴击率:" + GameData.RoleInfo.Crit.ToString() + "%";

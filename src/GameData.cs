@@ -116,7 +116,7 @@ public class GameData : MonoBehaviour
             treasurenum[ChooseLVCtrl.CurrentLV - 1] = value;
 
             PlayerPrefs.SetInt("TreasureNum" + ChooseLVCtrl.CurrentLV, value);
-            GameEventManager.TriggerCheckDate(6);
+            GameEventManager.TriggerCheckData(6);
         }
     }
 
@@ -130,7 +130,7 @@ public class GameData : MonoBehaviour
         {
             sendnum = value;
             PlayerPrefs.SetInt("SendNum", value);
-            GameEventManager.TriggerCheckDate(2);
+            GameEventManager.TriggerCheckData(2);
         }
     }
 
@@ -157,8 +157,8 @@ public class GameData : MonoBehaviour
         set
         {
             Lslightnum = value;
-            GameEventManager.TriggerCheckDate(3);
-            GameEventManager.TriggerCheckDate(5);
+            GameEventManager.TriggerCheckData(3);
+            GameEventManager.TriggerCheckData(5);
         }
     }
 
@@ -172,7 +172,7 @@ public class GameData : MonoBehaviour
         {
             lightnum = value;
             PlayerPrefs.SetInt("LightNum", value);
-            GameEventManager.TriggerCheckDate(0);
+            GameEventManager.TriggerCheckData(0);
         }
     }
     public static int SavePointNum
@@ -185,7 +185,7 @@ public class GameData : MonoBehaviour
         {
             savepointnum = value;
             PlayerPrefs.SetInt("SavePointNum", value);
-            GameEventManager.TriggerCheckDate(1);
+            GameEventManager.TriggerCheckData(1);
         }
     }
 

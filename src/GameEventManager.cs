@@ -159,12 +159,12 @@ public static class GameEventManager
         }
     }
 
-    public static System.Action<int> CheckDate;
-    public static void TriggerCheckDate(int id)
+    public static System.Action<int> CheckData;
+    public static void TriggerCheckData(int id)
     {
-        if (CheckDate != null)
+        if (CheckData != null)
         {
-            CheckDate(id);
+            CheckData(id);
         }
     }
 

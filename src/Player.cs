@@ -219,7 +219,7 @@ public class Player : MonoBehaviour {
 		}	
 	}
 	
-	public void CheckRoleDate(){
+	public void CheckRoleData(){
 		if(PlayerID == GameData.MainPlayerID){
 			HP = GameData.RoleInfo.HP;
 			if(PlotManager.PlotID < 8){
@@ -246,7 +246,7 @@ public class Player : MonoBehaviour {
 	}
 	//物件初始化
 	private void Initial(){
-		CheckRoleDate();
+		CheckRoleData();
 		
 		Direction = 1;
 
