@@ -3,7 +3,7 @@ using Xunit;
 
 public class AnimationTests : GameTest
 {
-	// Job 9: the player's, an enemy's and the monsters' movies follow their state; one-shot movies end.
+	// The player's, an enemy's and the monsters' movies follow their state; one-shot movies end.
 	[Fact]
 	public void MoviesFollowState()
 	{
@@ -44,7 +44,7 @@ public class AnimationTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 9: a hard landing dizzies the player (no right button, no turning) until the movie ends;
+	// A hard landing dizzies the player (no right button, no turning) until the movie ends;
 	// the drop attribute picks the other dizzy movie, special skill 6 lands without it.
 	[Theory]
 	[InlineData(0, 0, "Dizzy2")]
@@ -92,7 +92,7 @@ public class AnimationTests : GameTest
 		Assert.Equal(x, o.transform.localPosition.x, 3);
 	}
 
-	// Job 10: the hearts and magic orbs under RoleInfo follow HP and magic.
+	// The hearts and magic orbs under RoleInfo follow HP and magic.
 	[Fact]
 	public void HudFollowsHpAndMagic()
 	{

@@ -46,7 +46,7 @@ public class CharacterTests : GameTest
 		return c;
 	}
 
-	// Job 15: buy a role with light (Prompt, then Buy), the ad for light, fairy, attribute icons,
+	// Buy a role with light (Prompt, then Buy), the ad for light, fairy, attribute icons,
 	// ability table, info panel, share after buying.
 	[Fact]
 	public void CharacterScreenBuysAndShowsRoles()
@@ -90,7 +90,7 @@ public class CharacterTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 16: a reroll for 30 light, applied with Change (stats recomputed), too little light asks for
+	// A reroll for 30 light, applied with Change (stats recomputed), too little light asks for
 	// more, an ad reroll counts up to the daily limit of 5.
 	[Fact]
 	public void AttributeRerollIsBoughtAndApplied()
@@ -131,7 +131,7 @@ public class CharacterTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 15 rule: one light short asks for light, the price opens the purchase and Buy takes exactly
+	// One light short asks for light, the price opens the purchase and Buy takes exactly
 	// it; roles not for sale show their own tip.
 	[Fact]
 	public void RolePricesMatchWhatBuyTakes()
@@ -159,7 +159,7 @@ public class CharacterTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 16 rule: rerolls for light and by ad give levels 1 to 3, mostly 1, ids in their style's range
+	// Rerolls for light and by ad give levels 1 to 3, mostly 1, ids in their style's range
 	// (S 1-4, A and B 1-10, C 1-7, shown by the icon sprite) and a text for every outcome.
 	[Fact]
 	public void RerollsStayInTheirStyleRanges()

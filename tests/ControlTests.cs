@@ -40,7 +40,7 @@ public class ControlTests : GameTest
 		Send("LeftUp");
 	}
 
-	// Job 4: the stick and A/D turn and walk the player; an up-swipe saves at a save point, else opens the menu.
+	// The stick and A/D turn and walk the player; an up-swipe saves at a save point, else opens the menu.
 	[Fact]
 	public void StickAndKeysWalkAndUpSwipeSaves()
 	{
@@ -83,7 +83,7 @@ public class ControlTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 5: J and a short right press fly on magic, a long press jumps, swipes do the equipped skill.
+	// J and a short right press fly on magic, a long press jumps, swipes do the equipped skill.
 	[Fact]
 	public void PressesFlyJumpAndSwipesDoTheSkill()
 	{
@@ -124,7 +124,7 @@ public class ControlTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 5, the first double fly: with the story's PlotManager on, its text mesh types the tutorial.
+	// The first double fly: with the story's PlotManager on, its text mesh types the tutorial.
 	[Fact]
 	public void FirstDoubleFlyTypesTheTutorial()
 	{
@@ -161,7 +161,7 @@ public class ControlTests : GameTest
 		return new Vector2((q.x + dx - c.x) * 64f + 480f, (q.y + dy - c.y) * 64f + 320f);
 	}
 
-	// Job 6: during a hover crash a touch anywhere draws the aim line and the release crashes toward it.
+	// During a hover crash a touch anywhere draws the aim line and the release crashes toward it.
 	[Fact]
 	public void TouchAimsAndCrashesTowardIt()
 	{
@@ -183,7 +183,7 @@ public class ControlTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 4 rules: the up-swipe needs > 60 px, plot > 6, no speed, no enemy, no slide; after a save: statistics.
+	// The up-swipe needs > 60 px, plot > 6, no speed, no enemy, no slide; after a save: statistics.
 	[Fact]
 	public void UpSwipeOpensOnlyWhenAllowed()
 	{
@@ -212,7 +212,7 @@ public class ControlTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 5 rules: flying needs magic; a skill swipe needs > 60 px, magic, that skill, not both feet on ground.
+	// Flying needs magic; a skill swipe needs > 60 px, magic, that skill, not both feet on ground.
 	[Fact]
 	public void SkillsNeedMagicAndTheirSwipe()
 	{
@@ -240,7 +240,7 @@ public class ControlTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 6 rules: no aim or crash without a crash going; a far touch aims 2 units out, crashes 2 / speedCrash.
+	// No aim or crash without a crash going; a far touch aims 2 units out, crashes 2 / speedCrash.
 	[Fact]
 	public void FarAimIsClampedAndNeedsACrash()
 	{

@@ -17,7 +17,7 @@ public class GameTests : GameTest
 		Assert.Equal(playing, s.isPlaying);
 	}
 
-	// Job 20: effects play on pooled sources at their volumes, a free source is reused, Stop stops a clip.
+	// Effects play on pooled sources at their volumes, a free source is reused, Stop stops a clip.
 	[Fact]
 	public void SoundsPlayOnPooledSources()
 	{
@@ -64,7 +64,7 @@ public class GameTests : GameTest
 		Assert.Equal(claimed ? 7 : 6, g.GetComponent<tk2dSprite>().spriteId);
 	}
 
-	// Job 21: locks on roles not owned, gifts claimed in this level, pay button, role 8 given by the gift prompt.
+	// Locks on roles not owned, gifts claimed in this level, pay button, role 8 given by the gift prompt.
 	[Fact]
 	public void RolesAndGifts()
 	{
@@ -110,7 +110,7 @@ public class GameTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 21 rules: in level 3 role 12 is given (gift 12) only to the main player, and not once owned.
+	// In level 3 role 12 is given (gift 12) only to the main player, and not once owned.
 	[Fact]
 	public void GetRoleInLevelThree()
 	{
@@ -134,7 +134,7 @@ public class GameTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 22: UnLock opens everything, Normal starts a new game, Escape quits and keeps the play time.
+	// UnLock opens everything, Normal starts a new game, Escape quits and keeps the play time.
 	[Fact]
 	public void UnlockNewGameAndQuit()
 	{

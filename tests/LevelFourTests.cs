@@ -46,7 +46,7 @@ public class LevelFourTests : GameTest
 		get { return Chunk.Made[Chunk.Made.Count - 1]; }
 	}
 
-	// Job 19: two chunks at start; the main player entering the newest chunk appends one more 9.7 further
+	// Two chunks at start; the main player entering the newest chunk appends one more 9.7 further
 	// on (the helper, an older chunk or entering again does not); chunks two behind are dropped.
 	[Fact]
 	public void ChunksAreAppendedAndDropped()
@@ -74,7 +74,7 @@ public class LevelFourTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 19 rules: the next chunk starts at the height the last one ends at (or is a height-4 chunk);
+	// The next chunk starts at the height the last one ends at (or is a height-4 chunk);
 	// the difficulty rises after 15 and after 30 chunks.
 	[Fact]
 	public void ChunksFollowHeightAndDifficulty()

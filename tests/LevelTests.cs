@@ -41,7 +41,7 @@ public class LevelTests : GameTest
 		return o;
 	}
 
-	// Job 14: a woken Enemy1 crouches facing the near player and jumps at it once it steps away, and dies
+	// A woken Enemy1 crouches facing the near player and jumps at it once it steps away, and dies
 	// on danger; Enemy4 climbs to its height, dives at the player and climbs again.
 	[Fact]
 	public void EnemiesAttackAndDie()
@@ -73,7 +73,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: with an enemy in reach the player's fairy shoots at it; the shot's damage kills it and the
+	// With an enemy in reach the player's fairy shoots at it; the shot's damage kills it and the
 	// shot is gone within a second.
 	[Fact]
 	public void FairyShootsTheEnemyInReach()
@@ -110,7 +110,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: Enemy5 and Enemy6 going out of sight leave the player's enemy list (the fairy no longer aims
+	// Enemy5 and Enemy6 going out of sight leave the player's enemy list (the fairy no longer aims
 	// at them) and rest until seen again.
 	[Fact]
 	public void EnemiesOutOfSightLeaveTheList()
@@ -137,7 +137,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14 rule: level 4's Enemy3 aims at its target shifted to its own chunk, once: going out of sight
+	// Level 4's Enemy3 aims at its target shifted to its own chunk, once: going out of sight
 	// and back later does not shift it again.
 	[Fact]
 	public void Enemy3TargetStaysInItsChunk()
@@ -157,7 +157,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: a mushroom bounces the player (turned its way, sent off at ForceX) and an enemy, and shines.
+	// A mushroom bounces the player (turned its way, sent off at ForceX) and an enemy, and shines.
 	[Fact]
 	public void MushroomBouncesPlayerAndEnemy()
 	{
@@ -187,7 +187,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: moving ruins carry the player to their target and go back 2 s later; ruins land out of sight
+	// Moving ruins carry the player to their target and go back 2 s later; ruins land out of sight
 	// moves on ahead.
 	[Fact]
 	public void RuinsCarryThePlayer()
@@ -215,7 +215,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: fade-out obstacles fade (with their extra objects) while the main player is inside, fade-in
+	// Fade-out obstacles fade (with their extra objects) while the main player is inside, fade-in
 	// ones appear and play their particles; the helper changes nothing.
 	[Fact]
 	public void ObsTriggersFadeForTheMainPlayer()
@@ -252,7 +252,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: each copy of a RandomPos object is either left out or put at one of its places; each
+	// Each copy of a RandomPos object is either left out or put at one of its places; each
 	// RandomHeight one gets a height within its range.
 	[Fact]
 	public void RandomPlacement()
@@ -277,7 +277,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14: a screen change clears the level (GameLvManager), the Destory objects and the players; a dead
+	// A screen change clears the level (GameLvManager), the Destory objects and the players; a dead
 	// player leaves a DieSmoke that plays and goes after 0.5 s.
 	[Fact]
 	public void CloseAllClearsTheLevel()
@@ -297,7 +297,7 @@ public class LevelTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 14 rule: touching an enemy hurts it only in a crash with skill 2 (level 2+) or a drop with skill 3
+	// Touching an enemy hurts it only in a crash with skill 2 (level 2+) or a drop with skill 3
 	// (level 3), by 50 or by 500 x the drop time.
 	[Theory]
 	[InlineData(0, 0, 3f)]

@@ -21,7 +21,7 @@ public class PlayerTests : GameTest
 		p.gameObject.SendMessage("OnCollisionEnter", new Collision(ground));
 	}
 
-	// Job 7: landing, damage and knock-back, invincibility, instant death, then the statistics.
+	// Landing, damage and knock-back, invincibility, instant death, then the statistics.
 	[Fact]
 	public void PlayerLandsIsHurtAndDies()
 	{
@@ -45,7 +45,7 @@ public class PlayerTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 7: a hit against invincibility, special skills 2 and 4 and the crash and drop attributes.
+	// A hit against invincibility, special skills 2 and 4 and the crash and drop attributes.
 	[Theory]
 	[InlineData(0, 0, 0, "", 2, 3f, 1)]
 	[InlineData(2, 0, 0, "", 2, 3f, 2)]
@@ -78,7 +78,7 @@ public class PlayerTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 7: special skills 7 (free fly), 6 (no dizziness), 5 (magic floor) and 1 (speed-up when hurt).
+	// Special skills 7 (free fly), 6 (no dizziness), 5 (magic floor) and 1 (speed-up when hurt).
 	[Fact]
 	public void SpecialSkills()
 	{
@@ -107,7 +107,7 @@ public class PlayerTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 7: losing the last heart with a temporary save respawns there with full health.
+	// Losing the last heart with a temporary save respawns there with full health.
 	[Fact]
 	public void DeathRespawnsAtTemporarySave()
 	{
@@ -132,7 +132,7 @@ public class PlayerTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 8: the main player under AI walks to its target; the helper watches and follows the main player.
+	// The main player under AI walks to its target; the helper watches and follows the main player.
 	[Fact]
 	public void AIWalksAndHelperFollows()
 	{

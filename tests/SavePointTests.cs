@@ -32,7 +32,7 @@ public class SavePointTests : GameTest
 		PlayerPrefs.SetInt("UnLockNum", unlocked);
 	}
 
-	// Job 11: the first save (an up-swipe at the closed save point) refills HP, saves, opens the point
+	// The first save (an up-swipe at the closed save point) refills HP, saves, opens the point
 	// and starts plot 1; a save light flies to the point and stops there.
 	[Fact]
 	public void FirstSaveStartsThePlot()
@@ -76,7 +76,7 @@ public class SavePointTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 11: after the story a save unlocks the level and ends the temporary save points; the open point
+	// After the story a save unlocks the level and ends the temporary save points; the open point
 	// then saves as soon as the player enters it.
 	[Fact]
 	public void SaveUnlocksAndEndsTemporarySaves()
@@ -115,7 +115,7 @@ public class SavePointTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 11: a resurrect position in an unlocked level sets where the next adventure starts after death.
+	// A resurrect position in an unlocked level sets where the next adventure starts after death.
 	[Fact]
 	public void ResurrectPositionSetsTheRespawn()
 	{

@@ -42,7 +42,7 @@ public class ScreenTests : GameTest
 		}
 	}
 
-	// Job 2: T counts mm : ss down, saved on pause; at 0 the Prompt (gift 10) opens over Character and
+	// T counts mm : ss down, saved on pause; at 0 the Prompt (gift 10) opens over Character and
 	// gives role 4; the Character screen asks no more once it is owned.
 	[Fact]
 	public void CountdownAsksForTheGiftAtZero()
@@ -68,7 +68,7 @@ public class ScreenTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 3: UIEvents' buttons switch screens; camera, role info, Res and banner follow the top screen.
+	// UIEvents' buttons switch screens; camera, role info, Res and banner follow the top screen.
 	[Fact]
 	public void ButtonsSwitchScreens()
 	{
@@ -96,7 +96,7 @@ public class ScreenTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 2 rules: at 0 the countdown stops; no Prompt over Adventure (the Character screen then asks for
+	// At 0 the countdown stops; no Prompt over Adventure (the Character screen then asks for
 	// the gift), an open Prompt is replaced; quit saves.
 	[Theory]
 	[InlineData(false)]
@@ -122,7 +122,7 @@ public class ScreenTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("ULTime", -1));
 	}
 
-	// Job 23: the ChooseLV screen starts an open level (UnLockNum at least the level before) and keeps it
+	// The ChooseLV screen starts an open level (UnLockNum at least the level before) and keeps it
 	// for the next start; a locked one does nothing.
 	[Fact]
 	public void ChooseAnOpenLevel()
@@ -145,7 +145,7 @@ public class ScreenTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 3 rules: Statistical keeps the camera only; closing restores the screen below; no Adventure at level 4.
+	// Statistical keeps the camera only; closing restores the screen below; no Adventure at level 4.
 	[Fact]
 	public void ClosingRestoresTheScreenBelow()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-	// Job 1: the loading text counts to 100% and goes, Adventure opens, Role and level are spawned,
+	// The loading text counts to 100% and goes, Adventure opens, Role and level are spawned,
 	// the player stands at the level's start, the splash goes.
 	[Fact]
 	public void GameManagerEntersTheAdventure()

@@ -29,7 +29,7 @@ public class StoryTests : GameTest
 		return scene.Buttons[button].collider.enabled;
 	}
 
-	// Job 12: the first save starts plot 1; dashing into plot trigger 1 ends it and plays plot 2 through.
+	// The first save starts plot 1; dashing into plot trigger 1 ends it and plays plot 2 through.
 	[Fact]
 	public void PlotsOneAndTwoPlayThrough()
 	{
@@ -61,7 +61,7 @@ public class StoryTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 12: quest 1 warns while the flower's purify point stands; once it is gone it purifies the flower.
+	// Quest 1 warns while the flower's purify point stands; once it is gone it purifies the flower.
 	[Fact]
 	public void QuestOneWarnsThenPurifies()
 	{
@@ -101,7 +101,7 @@ public class StoryTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 12: in plot 8 the left stick steers the monster (the camera follows it); past x 42.5 the plot ends.
+	// In plot 8 the left stick steers the monster (the camera follows it); past x 42.5 the plot ends.
 	[Fact]
 	public void SteeringTheMonsterEndsPlotEight()
 	{
@@ -136,7 +136,7 @@ public class StoryTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 12 rule: a plot trigger is armed only for a plot still ahead and fires for the main player only;
+	// A plot trigger is armed only for a plot still ahead and fires for the main player only;
 	// plots 3 (short, or the flower's text when two magic), 4 and 5 end by handing the controls back.
 	[Theory]
 	[InlineData(3, 0, 0.1f)]
@@ -170,7 +170,7 @@ public class StoryTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 13: the camera follows the main player within the level's limits, goes back to a temporary save's
+	// The camera follows the main player within the level's limits, goes back to a temporary save's
 	// place when the player dies after it, and plays plot 1's cutscene move and zoom.
 	[Fact]
 	public void CameraFollowsReturnsAndPlaysCutscenes()
@@ -205,7 +205,7 @@ public class StoryTests : GameTest
 		NoExceptions();
 	}
 
-	// Job 13 rule: on a screen change the camera goes to a resurrect place (clamped to the limits) when one
+	// On a screen change the camera goes to a resurrect place (clamped to the limits) when one
 	// was passed, else to the current level's start within that level's limits.
 	[Fact]
 	public void CheckCameraPicksResurrectPlaceOrLevelStart()

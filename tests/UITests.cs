@@ -19,7 +19,7 @@ public class UITests : GameTest
 		return CharacterTests.Wire<T>(o);
 	}
 
-	// Job 17: the table loads; choosing English relabels an enabled LanguageText (and its size), moves
+	// The table loads; choosing English relabels an enabled LanguageText (and its size), moves
 	// its LanguagePos, and the next loading label is English.
 	[Fact]
 	public void ChoosingALanguageRelabelsTheUI()
@@ -48,7 +48,7 @@ public class UITests : GameTest
 		NoExceptions();
 	}
 
-	// Job 18: UITeach's steps on the Character screen, UITeach2's on the Attribute screen (the first draw
+	// UITeach's steps on the Character screen, UITeach2's on the Attribute screen (the first draw
 	// is free), UITeach3 after closing, its last step ends the tutorial: UIKey shows, rerolls cost light.
 	[Fact]
 	public void TutorialsWalkThroughTheCharacterScreens()
@@ -115,7 +115,7 @@ public class UITests : GameTest
 		NoExceptions();
 	}
 
-	// Issue 7 item 1: GameManager.Awake checks the day: a new day resets the ad counts, the same day keeps them.
+	// GameManager.Awake checks the day: a new day resets the ad counts, the same day keeps them.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
